@@ -5,7 +5,7 @@ public class GameManager : MonoBehaviour
 {
     public GameObject pauseMenu;
 
-    public bool david = true;
+    public bool david = false;
     void Start()
     {
         // The game starts frozen; the first Escape press unfreezes it.

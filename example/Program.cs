@@ -1,5 +1,5 @@
-// The start: lays out the scene, then plays a 1/50 s frame for each line of standard input, which
-// names the keys held (KeyCode names) and the mouse's move (MouseX=n MouseY=n).
+// The start: lays out the scene, then plays a 1/50 s frame for each line of standard input:
+// the keys held, by KeyCode name, and MouseX=n MouseY=n.
 using System;
 using System.Linq;
 using TMPro;

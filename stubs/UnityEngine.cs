@@ -264,7 +264,7 @@ public static class Scene
                 rb.velocity.y = 0;
             }
         }
-        // Once until they part, as a trigger starts to overlap.
+        // A trigger starting to overlap tells both sides, once until they part.
         var now = new HashSet<(Collider, Collider)>();
         foreach (var a in colliders.Where(c => c.isTrigger))
         {

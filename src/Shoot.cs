@@ -9,7 +9,7 @@ public class Shoot : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.Mouse0))
+        if (Input.GetKeyDown(KeyCode.Mouse0) && Time.timeScale > 0)
         {
             // The bolt spawns with the wand's rotation, which BulletScript uses as its direction
             // of travel.

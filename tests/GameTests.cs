@@ -31,7 +31,7 @@ public class GameTests
     {
         Assert.Contains("time 59 enemies 500 bolts 0 zaps 0 pause off", Play("", 50));
         Play("Escape");
-        Assert.Contains("time 59 enemies 500 bolts 0 zaps 0 pause on", Play("", 100));
+        Assert.Contains("time 59 enemies 500 bolts 0 zaps 0 pause on", Play("Mouse0", 100));
     }
 
     [Fact]
